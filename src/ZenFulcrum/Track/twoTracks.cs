@@ -1,7 +1,4 @@
 using UnityEngine;
-using ZenFulcrum.VR;
-using ZenFulcrum.VR.ProtoControl;
-using ZenFulcrum.EditorHelp;
 
 
 
