@@ -135,6 +135,7 @@ public class GamePlayManager : MonoBehaviour {
 				MLCSDialogue.SetActive (true);
 			}else{
 				MissionCompDialogue.SetActive (true);
+				Invoke ("Next", 5f);
 			}
 			// Progress unlocks only when the highest unlocked level is won. Replaying an earlier
 			// level unlocks nothing.
@@ -142,7 +143,6 @@ public class GamePlayManager : MonoBehaviour {
 				PlayerPrefs.SetInt ("LevelComp", PlayerPrefs.GetInt ("LevelComp", 1) + 1);
 				PlayerPrefs.Save ();
 			}
-			Invoke ("Next", 5f);
 		}
 	}
 	void LevelFailM(){	

@@ -202,6 +202,16 @@ public class JobTests
 	}
 
 	[Fact]
+	public void WinningTheLastLevelStaysOnItsDialog()
+	{
+		Started(14, "LevelComp=14");
+		var s = Do("enter Finish", "wait 7", "show");
+		Assert.Contains("scene: 1 test environment", s);
+		Assert.Contains("MLCSDialogue", Shown(s));
+		Assert.Contains("Level=14", s);
+	}
+
+	[Fact]
 	public void CrashEndsTheLevelAndPlaysItAgain()
 	{
 		Started(2, "LevelComp=2");
