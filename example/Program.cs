@@ -104,6 +104,13 @@ public static class Program
 		return s;
 	}
 
+	static Track Branch(string name, GameObject level)
+	{
+		var branch = Obj(name, level);
+		branch.AddComponent<MeshCollider>();
+		return branch.AddComponent<Track>();
+	}
+
 	static AudioClip Clip(string name) { return new AudioClip { name = name }; }
 
 	static void MainMenu()
@@ -170,12 +177,8 @@ public static class Program
 			var first = Obj("StartTrack", level).AddComponent<Track>();
 			var junction = Obj("Junction", level).AddComponent<Track>();
 			var changer = junction.gameObject.AddComponent<TrackChanger>();
-			foreach (var side in new[] { "LeftTrack", "RightTrack" })
-			{
-				var branch = Obj(side, level);
-				branch.AddComponent<MeshCollider>();
-				if (side == "LeftTrack") changer.TrackLeft = branch.AddComponent<Track>(); else changer.TrackRight = branch.AddComponent<Track>();
-			}
+			changer.TrackLeft = Branch("LeftTrack", level);
+			changer.TrackRight = Branch("RightTrack", level);
 			var two = first.gameObject.AddComponent<twoTracks>();
 			two.LevelLoaded = n;
 			two.track = junction;
