@@ -50,7 +50,7 @@ public class VRAdControl : MonoBehaviour
     {
         if (Singleton<AirpushSDKManager>.VS.isAdReady() == true)
         {
-            Singleton<AirpushSDKManager>.VS.ShowAd();
+            ShowAd();
         }
         else
         {

@@ -62,7 +62,8 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public void Invoke(string method, float delay) { InvokeRepeating(method, delay, 0); }
-		public void InvokeRepeating(string method, float delay, float rate) { Engine.Later(delay, () => Engine.Send(this, method), rate); }
+		public void InvokeRepeating(string method, float delay, float rate) { Engine.Later(delay, () => Engine.Send(this, method), rate, this, method); }
+		public bool IsInvoking(string method) { return Engine.Invoking(this, method); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -214,7 +215,7 @@ namespace UnityEngine
 		static readonly List<Timer> timers = new List<Timer>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-		class Timer { public float at, rate; public Action call; }
+		class Timer { public float at, rate; public Action call; public MonoBehaviour owner; public string method; }
 
 		/// <summary>Starts the player: reads the saved prefs and loads the first scene.</summary>
 		public static void Start(params (string name, Action build)[] buildOrder)
@@ -230,9 +231,14 @@ namespace UnityEngine
 
 		public static void Load(string scene) { pending = scene; }
 
-		public static void Later(float delay, Action call, float rate = 0)
+		public static void Later(float delay, Action call, float rate = 0, MonoBehaviour owner = null, string method = null)
 		{
-			timers.Add(new Timer { at = Time.time + delay, rate = rate, call = call });
+			timers.Add(new Timer { at = Time.time + delay, rate = rate, call = call, owner = owner, method = method });
+		}
+
+		public static bool Invoking(MonoBehaviour owner, string method)
+		{
+			return timers.Exists(t => t.owner == owner && t.method == method);
 		}
 
 		/// <summary>Calls a message method by name, whatever its access, with or without its argument.</summary>

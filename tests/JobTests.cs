@@ -275,10 +275,10 @@ public class JobTests
 	public void AdSceneMasksLayersWhileAnAdPlaysAndLeavesOnErrorOrWithoutAnAd()
 	{
 		Started(1);
-		Assert.Contains("scene: 2 VRAdScene", Do("enter ColOver", "wait 5.6", "show"));
+		var s = Do("enter ColOver", "wait 5.6", "show");
+		Assert.Contains("scene: 2 VRAdScene", s);
 		Assert.Contains("Ad Started Playing", log.ToString());
-		Singleton<AirpushSDKManager>.VS.callAd(0);
-		Assert.Contains("layers 1073741824", Do("click VRAdControl.ShowAd", "show"));
+		Assert.Contains("layers 1073741824", s);
 		Singleton<AirpushSDKManager>.VS.ShowAd();
 		Assert.Contains("layers -1", Do("show"));
 		Assert.Contains("scene: 1 test environment", Do("wait 0.1", "show"));

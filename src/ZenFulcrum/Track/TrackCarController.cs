@@ -52,7 +52,7 @@ namespace ZenFulcrum.Track {
 			if (outOfTrack) {
 				track.CurrentTrack = null;
 
-				if (Application.loadedLevel == 0)
+				if (Application.loadedLevel == 0 && !IsInvoking ("reset"))
 					Invoke ("reset", 3);
 			}
 
