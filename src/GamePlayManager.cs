@@ -59,16 +59,16 @@ public class GamePlayManager : MonoBehaviour {
 		PlayerPos [(PlayerPrefs.GetInt ("Level", 1)-1)].SetActive (true);
 		// The engine prefab must contain TrainHS_eng with PlayerPosition and CanvasPosition
 		// children, or Find returns null.
-		GameObject Pos = PlayerPos [(PlayerPrefs.GetInt ("Level", 1)-1)].transform.Find ("TrainHS_eng").transform.Find ("PlayerPosition").gameObject;
-		GameObject Pos1 = PlayerPos [(PlayerPrefs.GetInt ("Level", 1)-1)].transform.Find ("TrainHS_eng").transform.Find ("CanvasPosition").gameObject;
+		GameObject playerPos = PlayerPos [(PlayerPrefs.GetInt ("Level", 1)-1)].transform.Find ("TrainHS_eng").transform.Find ("PlayerPosition").gameObject;
+		GameObject canvasPos = PlayerPos [(PlayerPrefs.GetInt ("Level", 1)-1)].transform.Find ("TrainHS_eng").transform.Find ("CanvasPosition").gameObject;
 		// Reparenting makes the viewer and the UI ride with the engine.
-		GvrViewerMain.transform.parent = Pos.transform.parent;
-		GvrViewerMain.transform.position = Pos.transform.position;
-		GvrViewerMain.transform.rotation = Pos.transform.rotation;
-		UI.transform.parent = Pos1.transform.parent;
-		UI.transform.position = Pos1.transform.position;
-		UI.transform.rotation = Pos1.transform.rotation;
-		UI.transform.localScale = Pos1.transform.localScale;
+		GvrViewerMain.transform.parent = playerPos.transform.parent;
+		GvrViewerMain.transform.position = playerPos.transform.position;
+		GvrViewerMain.transform.rotation = playerPos.transform.rotation;
+		UI.transform.parent = canvasPos.transform.parent;
+		UI.transform.position = canvasPos.transform.position;
+		UI.transform.rotation = canvasPos.transform.rotation;
+		UI.transform.localScale = canvasPos.transform.localScale;
 	}
 	
 	// Update is called once per frame
